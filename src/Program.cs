@@ -59,8 +59,7 @@ namespace ConvertirPDF
                 System.Environment.Exit(0);
             }
 
-            // This try encloses the whole loop, so the first file that fails to load or save stops
-            // every remaining file.
+            // A file that fails to load or save is reported and the remaining files are still processed.
             try
             {
                 DirectoryInfo dInfo = new DirectoryInfo(sDirectory);
@@ -74,12 +73,19 @@ namespace ConvertirPDF
 
                     foreach (FileInfo fileInfo in fInfo)
                     {
-                        Console.Write("Traitment --> {0}", fileInfo.Name);
-                        doc = PDDocument.load(fileInfo.FullName);
-                        // Saving to the same path overwrites the original file in place.
-                        doc.save(fileInfo.FullName);
-                        doc.close();
-                        Console.WriteLine(" -> OK");
+                        try
+                        {
+                            Console.Write("Traitment --> {0}", fileInfo.Name);
+                            doc = PDDocument.load(fileInfo.FullName);
+                            // Saving to the same path overwrites the original file in place.
+                            doc.save(fileInfo.FullName);
+                            doc.close();
+                            Console.WriteLine(" -> OK");
+                        }
+                        catch (Exception ERR)
+                        {
+                            Console.WriteLine("ERROR: {0}", ERR.Message);
+                        }
                     }
                 }
 

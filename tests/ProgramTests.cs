@@ -71,7 +71,7 @@ public class ProgramTests
     }
 
     [Fact]
-    public void StopsAtABrokenPdfInAFolder()
+    public void ReportsABrokenPdfInAFolder()
     {
         string folder = Folder();
         File.WriteAllText(Path.Combine(folder, "broken.pdf"), "%PDF-1.4");
